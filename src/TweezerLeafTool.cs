@@ -17,7 +17,7 @@ public class TweezerLeafTool : MonoBehaviour {
 	private int character;
 	private TweenScale _tweenScaleOfTool;
 	private bool haveAlreadyLeaf;
-	private LeafDirtTray _leafDirtTray;
+	private WoodDirtTray _leafDirtTray;
 	public GameObject leafDirtTrayGO;
 	private string leafName;
 	private int leafCount;
@@ -38,7 +38,7 @@ public class TweezerLeafTool : MonoBehaviour {
 		_rectTransform = GetComponent<RectTransform>();
 		_boxCollider2D = GetComponent<BoxCollider2D>();
 		stationartyPos = transform.localPosition;
-		_leafDirtTray = leafDirtTrayGO.GetComponent<LeafDirtTray>();
+		_leafDirtTray = leafDirtTrayGO.GetComponent<WoodDirtTray>();
 	}
 	
 	// Update is called once per frame
