@@ -302,7 +302,7 @@ public class SoundController : MonoBehaviour
     {
         if (MyUtils.GetBool(MyConstants.SFX_KEY_SOUND) == true)
         {
-            _cream.Play();
+            _killingGermsPuchuk.Play();
         }
     }
 
