@@ -1,7 +1,7 @@
 // Stand-in for the iTween tween library: MoveTo, ScaleTo and RotateTo take an object's local or
 // world value from where it is to the target over "time" seconds after "delay", in scaled time or,
-// with "ignoreTimeScale", in real time. A new tween of one kind replaces the running one of that
-// kind on the same object. Every ease type runs linear.
+// with "ignoreTimeScale", in real time. A tween of one kind, when it starts, replaces the running
+// one of that kind on the same object. Every ease type runs linear.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,8 +51,7 @@ public class iTween
 
     static void Launch(GameObject target, string kind, Hashtable args)
     {
-        tweens.RemoveAll(t => t.target == target && t.kind == kind);
-        tweens.Add(new Tween
+        var tween = new Tween
         {
             target = target,
             kind = kind,
@@ -61,7 +60,15 @@ public class iTween
             delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f,
             local = args.ContainsKey("islocal") && (bool)args["islocal"],
             unscaled = args.ContainsKey("ignoreTimeScale") && (bool)args["ignoreTimeScale"],
-        });
+        };
+        tweens.Add(tween);
+        if (tween.delay <= 0) Replace(tween);
+    }
+
+    /// <summary>Stops the tweens of the same kind on the same object that were started before this one.</summary>
+    static void Replace(Tween t)
+    {
+        foreach (Tween other in tweens.Take(tweens.IndexOf(t)).Where(o => o.target == t.target && o.kind == t.kind).ToList()) tweens.Remove(other);
     }
 
     static Vector3 Read(Tween t)
@@ -88,6 +95,7 @@ public class iTween
 
     static void Begin(Tween t)
     {
+        Replace(t);
         t.begun = true;
         t.from = Read(t);
         Hashtable a = t.args;
@@ -120,6 +128,7 @@ public class iTween
             if (t.target == null) { tweens.Remove(t); continue; }
             if (!t.target.activeInHierarchy) continue;
             float dt = t.unscaled ? unscaled : scaled;
+            if (!tweens.Contains(t)) continue;
             if (t.delay > 0) { t.delay -= dt; if (t.delay > 0) continue; dt = -t.delay; }
             if (!t.begun) Begin(t);
             t.elapsed += dt;
