@@ -184,12 +184,12 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
     }
 
-    public enum KeyCode { None, A, D, S, X, Z, Escape, LeftArrow, RightArrow, UpArrow, DownArrow, Space }
+    public enum KeyCode { None, A, D, S, X, Z, Escape, LeftArrow, RightArrow }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly HashSet<int> buttonsDown = new HashSet<int>(), buttonsUp = new HashSet<int>(), buttonsHeld = new HashSet<int>();
+        static readonly HashSet<int> buttonsDown = new HashSet<int>(), buttonsUp = new HashSet<int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition;
@@ -200,8 +200,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
 
-        public static bool GetMouseButton(int button) { return buttonsHeld.Contains(button); }
-
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
         // Host part: what a player does with keys, the mouse and a joystick.
@@ -209,9 +207,9 @@ namespace UnityEngine
 
         public static void SetMouse(float x, float y) { mousePosition = new Vector3(x, y, 0); }
 
-        public static void PressMouse(int button = 0) { buttonsDown.Add(button); buttonsHeld.Add(button); }
+        public static void PressMouse(int button = 0) { buttonsDown.Add(button); }
 
-        public static void ReleaseMouse(int button = 0) { buttonsUp.Add(button); buttonsHeld.Remove(button); }
+        public static void ReleaseMouse(int button = 0) { buttonsUp.Add(button); }
 
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
@@ -225,7 +223,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             EndFrame();
-            buttonsHeld.Clear();
             axes.Clear();
             mousePosition = Vector3.zero;
         }
@@ -271,8 +268,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { strings[key] = value; }
 
         public static string GetString(string key) { return strings.TryGetValue(key, out string v) ? v : ""; }
-
-        public static bool HasKey(string key) { return ints.ContainsKey(key) || strings.ContainsKey(key); }
 
         public static void DeleteAll() { ints.Clear(); strings.Clear(); }
     }

@@ -53,7 +53,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
                 {
-                    if (c is T t && !c.destroyed && (!(c is Behaviour b) || b.enabled)) return t;
+                    if (c is T t && !c.destroyed) return t;
                 }
             }
             return null;
@@ -175,7 +175,7 @@ namespace UnityEngine
                     if (now)
                     {
                         if (!mb.awoken) { mb.awoken = true; mb.CallMessage("Awake"); }
-                        if (mb.enabled && wasActive) mb.CallMessage("OnEnable");
+                        if (mb.enabled) mb.CallMessage("OnEnable");
                     }
                     else
                     {
@@ -275,15 +275,9 @@ namespace UnityEngine
             {
                 if (value == enabledField) return;
                 enabledField = value;
-                if (this is MonoBehaviour mb && gameObject.activeInHierarchy && !destroyed)
-                {
-                    if (value && !mb.awoken) { mb.awoken = true; mb.CallMessage("Awake"); }
-                    mb.CallMessage(value ? "OnEnable" : "OnDisable");
-                }
+                if (this is MonoBehaviour mb && gameObject.activeInHierarchy && !destroyed) mb.CallMessage(value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction { }
@@ -385,11 +379,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.owner == (object)this);
         }
     }
 

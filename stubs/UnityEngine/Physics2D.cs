@@ -34,8 +34,6 @@ namespace UnityEngine
         public Collider2D collider { get; }
 
         public GameObject gameObject { get { return collider.gameObject; } }
-
-        public Transform transform { get { return collider.transform; } }
     }
 
     public class Rigidbody2D : Component

@@ -80,8 +80,6 @@ namespace UnityEngine
         {
             if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); }
         }
-
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
     }
 
     public class RectTransform : Transform
