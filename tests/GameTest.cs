@@ -54,9 +54,4 @@ public abstract class GameTest
     }
 
     protected static AdsController Ads() { return new GameObject("AdsController").AddComponent<AdsController>(); }
-
-    protected static T Get<T>(object target, string field)
-    {
-        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-    }
 }
