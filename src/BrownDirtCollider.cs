@@ -9,6 +9,7 @@ public class BrownDirtCollider : MonoBehaviour {
 	int count;
 	bool isCollided;
 	BoxCollider2D _boxCollider2D;
+	Coroutine dirtRemoveCoroutine;
 	private BrownDirtRemoverTool _brownDirtRemoverTool;
 	public GameObject brownDirtRemoverToolGO;
 
@@ -27,7 +28,8 @@ public class BrownDirtCollider : MonoBehaviour {
 		if (other.gameObject.name == "BrownDirtRemoverTool") {
 			Debug.Log ("Enter");
 			isCollided = true;
-			StartCoroutine (DirtRemoveE ());
+			if (dirtRemoveCoroutine != null) StopCoroutine (dirtRemoveCoroutine);
+			dirtRemoveCoroutine = StartCoroutine (DirtRemoveE ());
 		}
 	}
 	void OnTriggerExit2D(Collider2D other)

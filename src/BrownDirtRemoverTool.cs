@@ -35,6 +35,7 @@ public class BrownDirtRemoverTool : MonoBehaviour {
 	bool canMove = true;
 	bool isAnimate;
 	bool isBegin;
+	Coroutine toolAnimationCoroutine;
 
 	public GameObject parentDirtOff;
 
@@ -69,7 +70,7 @@ public class BrownDirtRemoverTool : MonoBehaviour {
 	public void ObjectPointerUp() {
 		if (canMove && _gameplayMainManager.currentSelectedTool == 6) {
 			isAnimate = false;
-			StopCoroutine (ToolAnimationE ());
+			if (toolAnimationCoroutine != null) StopCoroutine (toolAnimationCoroutine);
 			transform.SetParent (stationaryParent.transform);
 			_rectTransform.pivot = new Vector2 (0.5f, 0.5f);
 			iTween.MoveTo (gameObject, iTween.Hash ("position", stationartyPos, "time", MyConstants.moveBackSpeedMain, "islocal", true, "easetype", iTween.EaseType.linear));
@@ -88,7 +89,7 @@ public class BrownDirtRemoverTool : MonoBehaviour {
 		imgOfTool.sprite = spriteOfStationaryTool;
 		imgOfTool.SetNativeSize ();
 		_boxCollider2D.enabled = false;
-		if (proccessedDirtCount > 7) {
+		if (proccessedDirtCount > 7 && canMove) {
 			removeAllBrownDirt ();
 			canMove = false;
 			StartCoroutine (MoveBackE ());
@@ -107,7 +108,7 @@ public class BrownDirtRemoverTool : MonoBehaviour {
 			transform.localScale = Vector3.one;
 			hintParent.SetActive(true);
 			isAnimate = true;
-			StartCoroutine (ToolAnimationE());
+			toolAnimationCoroutine = StartCoroutine (ToolAnimationE());
 			isBegin = true;
 		}
 	}
@@ -141,6 +142,7 @@ public class BrownDirtRemoverTool : MonoBehaviour {
 
 	public void MoveBack() {
 		SetCorrectSprite ();
+		if (canMove)
 			StartCoroutine (MoveBackE());
 		_soundController.StopTeethCleaningSound ();
 	}

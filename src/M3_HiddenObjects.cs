@@ -19,6 +19,7 @@ public class M3_HiddenObjects : MonoBehaviour
     private MiniGame3Manager _miniGame3Manager;
     private bool canDisappear = true;
     private float animTime = 0.3f;
+    private Coroutine animationCoroutine;
     // Use this for initialization
     void Start()
     {
@@ -40,7 +41,7 @@ public class M3_HiddenObjects : MonoBehaviour
 
     public void AppearObject()
     {
-        StartCoroutine(AppearAnimationE());
+        animationCoroutine = StartCoroutine(AppearAnimationE());
     }
 
     public void ObjectPointerDown()
@@ -63,7 +64,7 @@ public class M3_HiddenObjects : MonoBehaviour
     IEnumerator TargetHitE()
     {
         canDisappear = false;
-        StopCoroutine(DisAppearAnimationE());
+        StopCoroutine(animationCoroutine);
         // Halts any rise or sink in progress and snaps the object back to the hole's opening, so
         // the bounce plays in place.
         iTween.Stop(gameObject, "move");
@@ -114,7 +115,7 @@ public class M3_HiddenObjects : MonoBehaviour
         {
             yield return new WaitForSeconds(0.2f);
         }
-        StartCoroutine(DisAppearAnimationE());
+        animationCoroutine = StartCoroutine(DisAppearAnimationE());
     }
 
     IEnumerator DisAppearAnimationE()
@@ -126,8 +127,8 @@ public class M3_HiddenObjects : MonoBehaviour
             yield return new WaitForSeconds(0.08f);
             iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(0, -180, 0), "time", animTime, "islocal", true, "easetype", iTween.EaseType.linear));
             yield return new WaitForSeconds(animTime);
-            // Checked again because a tap during the sink clears the flag, and TargetHitE then
-            // handles the destroy.
+            // Checked again in case a tap cleared the flag; such a tap also stops this coroutine,
+            // and TargetHitE handles the destroy.
             if (canDisappear)
             {
                 Destroy(gameObject);

@@ -23,16 +23,16 @@ public class MainmenuManager : MonoBehaviour
     private Fade _fade;
     public GameObject characterGO, loadingGO;
     /// <summary>
-    /// Keeps the PopAnimE loop running; PlayButtonMethod clears it so the pulse stops at the loop's
-    /// next check.
+    /// Keeps the PopAnimE loop running; PlayButtonMethod clears it and stops the running pulse.
     /// </summary>
     private bool isAnim = true;
+    private Coroutine popAnimCoroutine;
     // Use this for initialization
     void Start()
     {
         FlurryAnalyticsCheck.StartFlurry("Mainmenu");
         _soundController = FindObjectOfType<SoundController>();
-        StartCoroutine(PopAnimE());
+        popAnimCoroutine = StartCoroutine(PopAnimE());
         _fade = FindObjectOfType<Fade>();
         AdsController._instance.MAIN_MENU();
         _soundController.PlayBgMusic();
@@ -61,7 +61,7 @@ public class MainmenuManager : MonoBehaviour
         Exit.stopAtLoading = true;
         btnGO = playBtnGO;
         isAnim = false;
-        StopCoroutine(PopAnimE());
+        StopCoroutine(popAnimCoroutine);
         // Snaps the play button back to its normal size, since a pulse may have left it at up to
         // 1.3.
         playBtnGO.transform.localScale = Vector3.one;

@@ -127,7 +127,7 @@ public class MiniGame3Manager : MonoBehaviour
     public void IncreaseScore()
     {
         score += 10;
-        scoreText.text = score.ToString() + " /180";
+        scoreText.text = score.ToString() + " /" + targetScore;
         scoreText.color = Color.blue;
     }
 
@@ -138,7 +138,7 @@ public class MiniGame3Manager : MonoBehaviour
         {
             score -= 10;
         }
-        scoreText.text = score.ToString() + " /180";
+        scoreText.text = score.ToString() + " /" + targetScore;
         scoreText.color = Color.red;
     }
 

@@ -47,7 +47,7 @@ public class MoveObjects_Script : MonoBehaviour {
             Debug.Log("hello");
 			if (this.gameObject.name != "Honey_Shelf") {
 				this.gameObject.transform.localPosition = returnPosition;
-			} else {
+			} else if (honey_stick != null) {
 				honey_stick.transform.localPosition = new Vector3 (0, 0, 0);
 				honey_stick.GetComponent <UnityEngine.UI.Image> ().enabled = false;
 			}

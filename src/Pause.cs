@@ -24,6 +24,7 @@ public class Pause : MonoBehaviour {
 		transform.SetAsLastSibling ();
 		pauseClicked = true;
 		Exit.stopExitPopUp = true;
+		StopAllCoroutines ();
 		pausePopupParent.SetActive (true);
 		StartCoroutine (PausePopupEnableDelay ());
 	}
@@ -42,6 +43,7 @@ public class Pause : MonoBehaviour {
 
 	{
 		Exit.stopExitPopUp = false;
+		StopAllCoroutines ();
 
 		// Time is restored before the close coroutine starts, because its scaled 0.5s wait would
 		// never end at timeScale 0.

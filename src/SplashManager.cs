@@ -12,13 +12,13 @@ public class SplashManager : MonoBehaviour
         if (MyUtils.GetBool(MyConstants.KEY_IS_APP_LAUNCHED_FIRST_TIME) == false) 
         {
             MyUtils.SetBool(MyConstants.KEY_IS_APP_LAUNCHED_FIRST_TIME, true);
+
+            MyUtils.SetBool(MyConstants.KEY_SOUND, true);
+            MyUtils.SetBool(MyConstants.SFX_KEY_SOUND, true);
+
+            MyUtils.SetInt(MyConstants.SELECTED_CHARACTER, 1);        
+            MyUtils.SetBool(MyConstants.UNLOCK_CHAR_1, true);
         }
-
-        MyUtils.SetBool(MyConstants.KEY_SOUND, true);
-        MyUtils.SetBool(MyConstants.SFX_KEY_SOUND, true);
-
-        MyUtils.SetInt(MyConstants.SELECTED_CHARACTER, 1);        
-        MyUtils.SetBool(MyConstants.UNLOCK_CHAR_1, true);
  
         StartCoroutine(LogoDelayE());
     }

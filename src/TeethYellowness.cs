@@ -13,6 +13,7 @@ public class TeethYellowness : MonoBehaviour
     public GameObject teethBrushToolGO;
     private bool isFinished;
     public GameObject bubbleParticle;
+    private Coroutine disableBubbleCoroutine;
 
     void Start()
     {
@@ -31,7 +32,8 @@ public class TeethYellowness : MonoBehaviour
             collisionCount++;
 
             imgAlpha -= .007f;
-            imgOfGO.color = new Color(1f, 1f, 1f, imgAlpha);
+            imgOfGO.color = new Color(1f, 1f, 1f, isFinished ? 0f : imgAlpha);
+            if (disableBubbleCoroutine != null) StopCoroutine(disableBubbleCoroutine);
             bubbleParticle.SetActive(true);
             
             if (collisionCount > 20 && !isFinished)
@@ -48,7 +50,7 @@ public class TeethYellowness : MonoBehaviour
     {
         if (other.gameObject.tag == "TeethBrush")
         {
-            StartCoroutine(DisableBubbleE());
+            disableBubbleCoroutine = StartCoroutine(DisableBubbleE());
         }
     }
 

@@ -10,6 +10,7 @@ public class TongueBacteria : MonoBehaviour
     private Image imgOfObject;
     public Sprite spriteOfPuchukBacteria;
     private Animator anim;
+    private bool isKilled;
 
     void Start()
     {
@@ -24,7 +25,11 @@ public class TongueBacteria : MonoBehaviour
 
     public void ObjectPointerDown()
     {
-        StartCoroutine(PuchukAnimE());
+        if (!isKilled)
+        {
+            isKilled = true;
+            StartCoroutine(PuchukAnimE());
+        }
     }
 
     IEnumerator PuchukAnimE()

@@ -26,7 +26,7 @@ public class TongueScreenManager : MonoBehaviour
     {
         count++;
         _soundController.PlayGermsKillingPuchukSound();
-        if (count > 3)
+        if (count == 4)
         {
             StartCoroutine(TongueScreenEndE());
         }

@@ -22,5 +22,12 @@ public class LaunchTests : GameTest
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.NotNull(Object.FindObjectOfType<SoundController>());
         Assert.Null(Object.FindObjectOfType<SplashManager>());
+
+        MyUtils.SetBool(MyConstants.KEY_SOUND, false);
+        MyUtils.SetInt(MyConstants.SELECTED_CHARACTER, 3);
+        new GameObject("SplashManager").AddComponent<SplashManager>(); // the next launch keeps the player's choices
+        Engine.Step();
+        Assert.False(MyUtils.GetBool(MyConstants.KEY_SOUND));
+        Assert.Equal(3, MyUtils.GetInt(MyConstants.SELECTED_CHARACTER));
     }
 }

@@ -291,7 +291,14 @@ public class MenuTests : GameTest
         Assert.False(pause.pausePopupParent.activeSelf);
 
         pause.PauseClicked();
+        Engine.Run(0.1f);
+        pause.ResumeClick();
+        Engine.Run(0.35f);
+        Assert.Equal(1f, Time.timeScale);
+        pause.PauseClicked(); // a pause soon after resuming still shows its pop-up
         Engine.Run(0.3f);
+        Assert.True(pause.pausePopupParent.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
         pause.Home();
         Assert.Equal(1f, Time.timeScale);
         Engine.Step();

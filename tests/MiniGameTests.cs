@@ -259,14 +259,14 @@ public class MiniGameTests : GameTest
         Assert.Equal(-160f, holes.Single(h => h.transform.childCount > 0).transform.GetChild(0).localPosition.y);
 
         Tap("Mini3_Target", holes, 2);
-        Assert.Equal("10 /180", score.text);
+        Assert.Equal("10 /30", score.text);
         Assert.Equal(Color.blue, score.color);
         Tap("Mini3_NotTarget", holes);
         Tap("Mini3_NotTarget", holes);
-        Assert.Equal("0 /180", score.text);
+        Assert.Equal("0 /30", score.text);
         Assert.Equal(Color.red, score.color);
         for (int i = 0; i < 3; i++) Tap("Mini3_Target", holes);
-        Assert.Equal("30 /180", score.text);
+        Assert.Equal("30 /30", score.text);
 
         Engine.Run(65.1f - Time.time);
         Assert.True(game.youWonPopup.activeSelf);

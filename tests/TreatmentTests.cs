@@ -422,6 +422,8 @@ public class TreatmentTests : GameTest
 
         Drag(tool.gameObject, -7, 0);
         Assert.True(sounds._teethCleaning.isPlaying);
+        DragTo(tool.gameObject, -9, 0); // out and back in within a tenth of a second scrubs no faster
+        DragTo(tool.gameObject, -7, 0);
         Engine.Run(1.5f);
         Assert.InRange(stains[0].color.a, 0.3f, 0.8f);
         Engine.Run(1.8f);
@@ -434,6 +436,7 @@ public class TreatmentTests : GameTest
         Assert.All(stains, s => Assert.Equal(0f, s.color.a));
         Assert.False(dirt.activeSelf);
         Assert.False(sounds._teethCleaning.isPlaying);
+        tool.MoveBack();
         Engine.Run(2.1f);
         AssertHandedOnFrom(tool, 6);
     }

@@ -449,7 +449,7 @@ public class TreatmentTests2 : GameTest
         }).ToArray();
         Engine.Run(0.5f);
 
-        for (int i = 0; i < 3; i++) bacteria[i].SendMessage("ObjectPointerDown");
+        for (int i = 0; i < 6; i++) bacteria[i / 2].SendMessage("ObjectPointerDown"); // each tapped twice
         Engine.Run(1f);
         for (int i = 0; i < 3; i++) Assert.Same(killed, bacteria[i].GetComponent<Image>().sprite);
         Assert.NotSame(killed, bacteria[3].GetComponent<Image>().sprite);
