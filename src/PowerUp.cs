@@ -13,10 +13,10 @@ public class PowerUp : MonoBehaviour {
 	void Update () {
 
 		if (reverse == true) {
-			(transform).Rotate(Vector3.back * Time.deltaTime * rotationSpeed);
+			transform.Rotate(Vector3.back * Time.deltaTime * rotationSpeed);
 		}
 		else{
-			(transform).Rotate(Vector3.forward * Time.deltaTime * rotationSpeed);
+			transform.Rotate(Vector3.forward * Time.deltaTime * rotationSpeed);
 		}
 
 
