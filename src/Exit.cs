@@ -81,7 +81,7 @@ public class Exit : MonoBehaviour {
 		// seconds; otherwise time resumes and the parent hides at 0.21s, just after the 0.2s tween
 		// ends.
 		if (stopExitPopUp) {
-			StartCoroutine (wait5sec ());
+			StartCoroutine (ExitPopupCloseDelayE ());
 		}
 		else{
 
@@ -97,7 +97,7 @@ public class Exit : MonoBehaviour {
 		exitPopupParent.SetActive (false);
 	}
 
-	IEnumerator wait5sec(){
+	IEnumerator ExitPopupCloseDelayE(){
 
 		float start = Time.realtimeSinceStartup;
 		// Real time is used because timeScale may be 0 here, and that would stall WaitForSeconds.
