@@ -19,7 +19,7 @@ public class GameplayMainManager : MonoBehaviour {
 
 	public GameObject mouthWaterGO;
 
-	int i;
+	int characterNumber;
 
 	public GameObject character1;
 	public GameObject character2;
@@ -51,7 +51,7 @@ public class GameplayMainManager : MonoBehaviour {
 		FlurryAnalyticsCheck.StartFlurry ("GameplayMain");
 		_adsController = FindObjectOfType<AdsController> ();
 		_soundController = FindObjectOfType<SoundController> ();
-		i = MyConstants.CHARACTER_INT;
+		characterNumber = MyConstants.CHARACTER_INT;
 		SelectedPlayer ();
 		_fade = FindObjectOfType<Fade> ();
 		AdsController._instance.SHOW_BANNER_MIDSCENE1 ();
@@ -83,13 +83,13 @@ public class GameplayMainManager : MonoBehaviour {
 	}
 
 	void SelectedPlayer() {
-		if (i == 1) {
+		if (characterNumber == 1) {
 			character1.SetActive (true);
-		} else if (i == 2) {
+		} else if (characterNumber == 2) {
 			character2.SetActive (true);
-		} else if (i == 3) {
+		} else if (characterNumber == 3) {
 			character3.SetActive (true);
-		} else if (i == 4) {
+		} else if (characterNumber == 4) {
 			character4.SetActive (true);
 		}
 	}
@@ -177,9 +177,9 @@ public class GameplayMainManager : MonoBehaviour {
 	}
 
 	void UnlockCharacter() {
-		i++;
-		MyUtils.SetBool ("UnlockChar" + i.ToString (), true);
-		Debug.Log ("unlock character " +i + MyUtils.GetBool("UnlockChar"+i.ToString()));
+		characterNumber++;
+		MyUtils.SetBool ("UnlockChar" + characterNumber.ToString (), true);
+		Debug.Log ("unlock character " +characterNumber + MyUtils.GetBool("UnlockChar"+characterNumber.ToString()));
 	}
 
 }
