@@ -23,7 +23,7 @@ public class BowlCollider : MonoBehaviour
     public bool animation_on;
 
     public GameObject Honey_Shelf;
-    int i;
+    int fruitCount;
     int in_bowl;
 
     public GameObject newParent;
@@ -37,7 +37,7 @@ public class BowlCollider : MonoBehaviour
 
         Debug.Log(_MoveObjectScript + " soetjklfhj");
 
-        i = 0;
+        fruitCount = 0;
         in_bowl = 0;
         animation_on = false;
 
@@ -86,10 +86,10 @@ public class BowlCollider : MonoBehaviour
             if (fruits.Contains(other.transform.GetChild(0).gameObject.tag))
             {
                 //Condition to set the image accordingly once it reaches the bowl
-                if (i == 0)
+                if (fruitCount == 0)
                 {
-                    SetBowlImage(other, i);
-                    i++;
+                    SetBowlImage(other, fruitCount);
+                    fruitCount++;
                     obj_bowlchild.transform.localPosition = new Vector3(-40f, -50f, 0f);
 
                     //Side function to fade out the object inside the bar
@@ -97,9 +97,9 @@ public class BowlCollider : MonoBehaviour
                 }
                 else
                 {
-                    print(i);
-                    SetBowlImage(other, i);
-                    i++;
+                    print(fruitCount);
+                    SetBowlImage(other, fruitCount);
+                    fruitCount++;
                     obj_bowlchild.transform.localPosition = new Vector3(40f, -50f, 0f);
                     //Side function to fade out the object inside the bar
                     FadeBarObject(obj_bowlchild);
@@ -108,7 +108,7 @@ public class BowlCollider : MonoBehaviour
             else //Special Case to check if the object is Honey
             {
                 Debug.Log("Set the honey bowl image");
-                SetBowlImage(other, i);
+                SetBowlImage(other, fruitCount);
                 obj_bowlchild.transform.localPosition = new Vector3(1f, -3f, 0f);
                 //Side function to fade out the object inside the bar
                 FadeBarObject(obj_bowlchild);
@@ -149,7 +149,7 @@ public class BowlCollider : MonoBehaviour
     }
 
     //Side Function to set the bowl image accordingly
-    private void SetBowlImage(Collider2D other, int i)
+    private void SetBowlImage(Collider2D other, int fruitCount)
     {
         GameObject collision_child = other.transform.GetChild(0).gameObject;
 
