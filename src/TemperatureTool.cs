@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class TemperatureTool : MonoBehaviour {
 	private SoundController _soundController;
-	private GameplayMainManager _gameplayCommonManager;
+	private GameplayMainManager _gameplayMainManager;
 	public GameObject moveableParent, stationaryParent;
 	private Image imgOfTool;
 	private Sprite spriteOfMovableTool, spriteOfStationaryTool;
@@ -23,7 +23,7 @@ public class TemperatureTool : MonoBehaviour {
 	void Start () {
 		_tweenScaleOfTool = GetComponent<TweenScale> ();
 		_soundController = FindObjectOfType<SoundController> ();
-		_gameplayCommonManager = FindObjectOfType<GameplayMainManager> ();
+		_gameplayMainManager = FindObjectOfType<GameplayMainManager> ();
 		imgOfTool = GetComponent<Image> ();
 		spriteOfMovableTool = Resources.Load<Sprite> ("Common/tempreture");
 		spriteOfStationaryTool = Resources.Load<Sprite> ("Common/tray-tempreture");
@@ -45,7 +45,7 @@ public class TemperatureTool : MonoBehaviour {
 
 	public void ObjectPointerUp()
 	{
-		if (canMove  && _gameplayCommonManager.currentSelectedTool == 2) {
+		if (canMove  && _gameplayMainManager.currentSelectedTool == 2) {
 			transform.SetParent (stationaryParent.transform);
 			_rectTransform.pivot = new Vector2 (0.5f, 0.5f);
 			iTween.MoveTo (this.gameObject, iTween.Hash ("position", stationartyPos, "time", 0.4f, "islocal", true));
@@ -60,7 +60,7 @@ public class TemperatureTool : MonoBehaviour {
 	public void ObjectBeginDrag()
 	{
 
-		if (canMove  && _gameplayCommonManager.currentSelectedTool == 2) {
+		if (canMove  && _gameplayMainManager.currentSelectedTool == 2) {
 			transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 10.0f));
 			imgOfTool.sprite = spriteOfMovableTool;
 			imgOfTool.SetNativeSize ();
@@ -74,7 +74,7 @@ public class TemperatureTool : MonoBehaviour {
 	}
 	public void ObjectDrag()
 	{
-		if (canMove  && _gameplayCommonManager.currentSelectedTool == 2 && isBegin) {
+		if (canMove  && _gameplayMainManager.currentSelectedTool == 2 && isBegin) {
 			transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 10.0f));
 		}
 	}
@@ -117,6 +117,6 @@ public class TemperatureTool : MonoBehaviour {
 		yield return new WaitForSeconds (MyConstants.moveBackSpeed);
 		iTween.MoveTo (temperatureMachine.gameObject, iTween.Hash ("position", new Vector3(-771f,-53f,0f), "time", 1,"islocal", true));
 		_tweenScaleOfTool.enabled = false;
-		_gameplayCommonManager.NextTool ();
+		_gameplayMainManager.NextTool ();
 	}
 }
