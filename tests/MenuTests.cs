@@ -1,4 +1,4 @@
-// Menus, character choice, pop-ups, pause, exit and settings (jobs J2 to J11).
+// Menus, character choice, pop-ups, pause, exit and settings.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

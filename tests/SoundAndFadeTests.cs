@@ -1,4 +1,4 @@
-// The sound controller, the fade overlay and the loading screens (jobs J12 and J13).
+// The sound controller, the fade overlay and the loading screens.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
