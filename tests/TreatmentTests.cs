@@ -1,4 +1,4 @@
-// The treatment scene ("GameplayCommon"): its manager and the tools J14-J23, used as the scene's
+// The treatment scene ("GameplayCommon"): its manager and tools 1 to 8, used as the scene's
 // event triggers call them, the mouse moved so that the stand-in's physics sends the overlaps.
 using System;
 using System.Collections.Generic;

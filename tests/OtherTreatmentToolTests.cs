@@ -3,10 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The treatment scene's later tools, played by dragging them as the scene's event triggers do.
+// The treatment scene's other tools, played by dragging them as the scene's event triggers do.
 // The canvas is scaled as a 1920x1080 screen-space canvas on this 1280x720 screen: one canvas unit
 // is 1/108 world unit, and the canvas point (x, y) lies under the mouse at (640 + x/1.5, 360 + y/1.5).
-public class TreatmentTests2 : GameTest
+public class OtherTreatmentToolTests : GameTest
 {
     SoundController sounds;
     GameplayMainManager manager;
